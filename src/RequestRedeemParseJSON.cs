@@ -1,0 +1,38 @@
+using UnityEngine;
+using System.Collections;
+
+public class RequestRedeemParseJSON : ParseJSON {
+	
+	public RequestRedeemParseJSON(){}
+	
+	public override MessageJSON Parse(byte[] json){
+		
+		System.Text.Encoding e = System.Text.UnicodeEncoding.UTF8;
+		string str = e.GetString(json);
+		return Parse(str);
+	}
+
+	public override MessageJSON Parse(string json){
+
+		MessageJSON message = null;
+
+        object decodedJSON = MiniParseJSON.JsonDecode(json);
+        if (decodedJSON is Hashtable)
+        {
+            Hashtable objectSerialized = (Hashtable)decodedJSON; 
+
+			message = new MessageJSON();
+
+			int error = -1;
+			int.TryParse(objectSerialized[FIELD_ERROR].ToString(), out error);
+			message.error = error;
+
+			message.msgError = (string)objectSerialized[FIELD_MSG_ERROR];
+
+			message.userName = (string)objectSerialized[FIELD_USER_NAME];
+			message.product = (string)objectSerialized[FIELD_GAME_PRODUCT];			
+        }
+		
+		return message;
+	}
+}
