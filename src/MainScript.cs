@@ -167,7 +167,7 @@ public class MainScript : MonoBehaviour {
 	
 	public static string GetPlayerStateAsJSON()
 	{
-		string json = "coins:" + grana;
+		string json = "coins:" + getGrana();
 		string jsonParts = string.Empty;
 		string jsonBox = string.Empty;
 		string jsonTire = string.Empty;

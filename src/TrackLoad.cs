@@ -52,18 +52,6 @@ public class TrackLoad : MonoBehaviour
 	private GameObject setaNext;
 	private GameObject setaPrev;
 	
-	string formata(float t){
-		int intTime = Mathf.FloorToInt(t);
-		int minutes = intTime / 60;
-		int seconds = intTime % 60;
-
-		int fraction = Mathf.FloorToInt((t - intTime)*100);
-
-		string strSeconds = (seconds < 10?"0":"") + seconds.ToString();
-		string strFraction = (fraction < 10?"0":"") + fraction.ToString();
-		return minutes+":"+strSeconds+"."+strFraction;
-	}
-	
 	// Use this for initialization
 	void Start () {
 		dificuldadeindexajust = MainScript.categoriaAjuste;
