@@ -24,3 +24,26 @@ public static class Ajuda
 		return saida.ToString();
 	}
 }
+
+// A server on a free port of this machine, which the WWW stand-in reaches as its proxy.
+public sealed class Servidores : IDisposable
+{
+	private readonly Microsoft.AspNetCore.Builder.WebApplication app;
+
+	public Servidores(Microsoft.AspNetCore.Builder.WebApplication app)
+	{
+		this.app = app;
+		app.Urls.Add("http://127.0.0.1:0");
+		app.StartAsync().Wait();
+		Environment.SetEnvironmentVariable("WWW_PROXY", System.Linq.Enumerable.First(app.Urls));
+	}
+
+	// The stand-in server.
+	public Servidores() : this(Servidor.Cria()) { }
+
+	public void Dispose()
+	{
+		app.StopAsync().Wait();
+		Environment.SetEnvironmentVariable("WWW_PROXY", "http://127.0.0.1:9");
+	}
+}
