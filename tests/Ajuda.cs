@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using UnityEngine;
 using Xunit;
 
 // The scripts share static state, so the tests run one at a time.
@@ -45,5 +46,14 @@ public sealed class Servidores : IDisposable
 	{
 		app.StopAsync().Wait();
 		Environment.SetEnvironmentVariable("WWW_PROXY", "http://127.0.0.1:9");
+	}
+}
+
+public static class Perto
+{
+	public static void De(Vector3 esperado, Vector3 atual)
+	{
+		Vector3 d = atual - esperado;
+		Assert.True(d.x * d.x + d.y * d.y + d.z * d.z < 1e-6f, "expected " + esperado + ", was " + atual);
 	}
 }
