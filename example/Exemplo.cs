@@ -160,7 +160,9 @@ public static class Exemplo
 			{
 				visto = Application.loadedLevelName;
 				Console.WriteLine("level loaded: " + visto);
-				Console.WriteLine(JogaNivel(visto));
+				string veio = JogaNivel(visto);
+				if (veio.Length > 0)
+					Console.WriteLine(veio);
 			}
 		}
 	}

@@ -45,13 +45,13 @@ namespace AndroidPlugin
 		private readonly HashSet<string> recebidos = new HashSet<string>();
 		private int pontos;
 
+		private static void Registra(string pedido) { Debug.Log("Tapjoy: " + pedido); }
+
 		private void Recebe(string dado, string pedido)
 		{
-			Debug.Log("Tapjoy: " + pedido);
+			Registra(pedido);
 			recebidos.Add(dado);
 		}
-
-		private static void Registra(string pedido) { Debug.Log("Tapjoy: " + pedido); }
 
 		public void spendTapPoints(int amount) { pontos -= amount; Recebe("SpendTapPoints", "spendTapPoints " + amount); }
 		public void awardTapPoints(int amount) { pontos += amount; Recebe("AwardTapPoints", "awardTapPoints " + amount); }
