@@ -121,7 +121,7 @@ namespace UnityEngine
 		{
 			base.Destroi();
 			todos.Remove(this);
-			foreach (Transform filho in transform.filhos.ToArray())
+			foreach (Transform filho in transform)
 				filho.gameObject.Destroi();
 			transform.parent = null;
 		}
