@@ -16,13 +16,12 @@ using Microsoft.Extensions.Logging;
 public static class Servidor
 {
 	// The placeholder secret of HTRUtils.Encrypt: the protocol's encoding.
-	private const string CHAVE = "YOUR_ENCRYPTION_SECRET";
+	private static readonly byte[] segredo = SHA256.HashData(Encoding.UTF8.GetBytes("YOUR_ENCRYPTION_SECRET"));
 
 	private static string Abre(string campo)
 	{
 		if (campo == null)
 			return null;
-		byte[] segredo = SHA256.HashData(Encoding.UTF8.GetBytes(CHAVE));
 		using (Aes aes = Aes.Create())
 		{
 			aes.Key = segredo;
@@ -51,15 +50,15 @@ public static class Servidor
 		app.MapPost("/games/htr/smLeaderboard_android.php", async (HttpRequest req) =>
 		{
 			IFormCollection f = await req.ReadFormAsync();
-			string track = Abre(f["track"]);
+			string track = Abre(f["track"]) ?? "";
 			string identifier = Abre(f["identifier"]);
 			string score = Abre(f["score"]);
 			float s;
 			lock (recordes)
 			{
 				Dictionary<string, float> pista;
-				if (!recordes.TryGetValue(track ?? "", out pista))
-					recordes[track ?? ""] = pista = new Dictionary<string, float>();
+				if (!recordes.TryGetValue(track, out pista))
+					recordes[track] = pista = new Dictionary<string, float>();
 				if (float.TryParse(score, NumberStyles.Float, CultureInfo.InvariantCulture, out s) && (!pista.ContainsKey(identifier) || s < pista[identifier]))
 					pista[identifier] = s;
 				return string.Concat(pista.OrderBy(p => p.Value).Select(p =>
