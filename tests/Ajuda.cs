@@ -42,6 +42,7 @@ public sealed class Servidores : IDisposable
 	// The stand-in server.
 	public Servidores() : this(Servidor.Cria()) { }
 
+	// Leaves the setting on a closed port of this machine, so that what follows finds the server down.
 	public void Dispose()
 	{
 		app.StopAsync().Wait();
