@@ -61,7 +61,7 @@ public class TrackLoad : MonoBehaviour
 		
 		if(bestTime){
 			
-			bestTime.Text =  HTRUtils.FmtTime(MainScript.MelhoresTempos[dificuldadeindexajust]);
+			bestTime.Text =  HTRUtils.FmtTime(MainScript.MelhoresTempos[dificuldadeindexajust+numerodapista]);
 		}
 		
 		if(numerodapista == 0){
@@ -77,7 +77,7 @@ public class TrackLoad : MonoBehaviour
 			paidasMoedas = moedas[0].transform.parent;
 			paidasMoedas.gameObject.SetActiveRecursively(false);
 			paidasMoedas.gameObject.active = true;
-			int coloca = MainScript.Colocacoes[dificuldadeindexajust]-1;
+			int coloca = MainScript.Colocacoes[dificuldadeindexajust+numerodapista]-1;
 			moedas[(coloca >= 0 ? coloca : 3)].active = true;
 		}	
 		
@@ -97,9 +97,9 @@ public class TrackLoad : MonoBehaviour
 			if(dificuldadeindexajust >= 14)pistaDesbloqueada[0] = true;
 		}
 		
-		botaoRace.SetActiveRecursively(pistaDesbloqueada[0]);
+		botaoRace.SetActiveRecursively(pistaDesbloqueada[(moedas.Length > 0 ? numerodapista : 0)]);
 		
-		if(lockedText) lockedText.SetActiveRecursively(!pistaDesbloqueada[0]);
+		if(lockedText) lockedText.SetActiveRecursively(!pistaDesbloqueada[(moedas.Length > 0 ? numerodapista : 0)]);
 	}
 	
 	void GeraPistaM(int indicedaspistas) {
@@ -117,8 +117,8 @@ public class TrackLoad : MonoBehaviour
 			Paidetodos = new GameObject("Paidetodos");
 		}
 
-		//the map converted to an int array
-		pistavec = PlayerPrefsX.ConvertStringtoIntArray(Pistas[indicedaspistas]);
+		//the map converted to an int array; -1 builds the loaded pistavec
+		if(indicedaspistas >= 0) pistavec = PlayerPrefsX.ConvertStringtoIntArray(Pistas[indicedaspistas]);
 
 		positione = transform.position;
 		
@@ -157,10 +157,10 @@ public class TrackLoad : MonoBehaviour
 				//set track to next locator1 position
 				transform.position = positione;
 				transform.rotation = rotatione;
-			}
 
-			//set track to its     parent
-			pecascolocadas[k].transform.parent = Paidetodos.transform;
+				//set track to its     parent
+				pecascolocadas[k].transform.parent = Paidetodos.transform;
+			}
 		}
 	
 		centro.position = new Vector3((xmax+xmin)/2,0,(zmax+zmin)/2);
@@ -210,7 +210,7 @@ public class TrackLoad : MonoBehaviour
 		if(CarregaPista){
 			MataPistaF();
 			CarregaPistaF();
-			GeraPistaM(numerodapista);
+			GeraPistaM(-1);
 		}
 		if (GeraPista) {
 			MataPistaF();

@@ -21,7 +21,7 @@ public class TelasTests
 	}
 
 	[Fact]
-	public void TrackSelectionBuildsBrowsesSavesAndRuns()
+	public void TrackSelectionBuildsBrowsesSavesLoadsAndRuns()
 	{
 		MainScript.categoriaAjuste = 0;
 		MainScript.Colocacoes[0] = 1;
@@ -45,9 +45,22 @@ public class TelasTests
 		Exemplo.Quadro(t);
 		Assert.Equal("3,10,4", PlayerPrefs.GetString("Nova1"));
 
+		t.gameObject.SendMessage("prev");
+		Exemplo.Quadro(t);
+		t.CarregaPista = true;
+		Exemplo.Quadro(t);
+		Assert.Equal(new[] { new Vector3(0, 0, 0), new Vector3(0, 0, 20), new Vector3(10, 0, 30) }, Pecas(t));
+
 		t.gameObject.SendMessage("run");
 		Assert.Equal("Loading", Application.loadedLevelName);
-		Assert.Equal("Pista01", LoadingManager.nextLevel);
+		Assert.Equal("Pista00", LoadingManager.nextLevel);
+
+		// A map naming an empty piece slot leaves that piece out.
+		t = Exemplo.MontaSelecao(new[] { "3,5,1" });
+		t.pecas[5] = null;
+		Exemplo.Inicia(t);
+		Exemplo.Quadro(t);
+		Assert.Equal(new[] { new Vector3(0, 0, 0), new Vector3(0, 0, 20) }, Pecas(t));
 	}
 
 	[Fact]
@@ -65,6 +78,19 @@ public class TelasTests
 		MainScript.categoriaAjuste = 14;
 		t = Selecao("1", "2");
 		Assert.Equal(new[] { true, true }, t.pistaDesbloqueada);
+
+		// Back from the second track's records, the screen shows that track's state.
+		MainScript.categoriaAjuste = 2;
+		MainScript.Colocacoes[2] = 1;
+		MainScript.MelhoresTempos[3] = 61f;
+		t = Selecao("1", "2");
+		t.gameObject.SendMessage("next");
+		t.gameObject.SendMessage("ViewRecords");
+		t = Exemplo.MontaSelecao(new[] { "1", "2" });
+		Exemplo.Inicia(t);
+		Assert.True(t.botaoRace.active);
+		Assert.False(t.lockedText.active);
+		Assert.Equal("1:01.00", t.bestTime.Text);
 	}
 
 	[Fact]
