@@ -51,9 +51,10 @@ public class TelasTests
 		Exemplo.Quadro(t);
 		Assert.Equal(new[] { new Vector3(0, 0, 0), new Vector3(0, 0, 20), new Vector3(10, 0, 30) }, Pecas(t));
 
+		t.gameObject.SendMessage("next");
 		t.gameObject.SendMessage("run");
 		Assert.Equal("Loading", Application.loadedLevelName);
-		Assert.Equal("Pista00", LoadingManager.nextLevel);
+		Assert.Equal("Pista01", LoadingManager.nextLevel);
 
 		// A map naming an empty piece slot leaves that piece out.
 		t = Exemplo.MontaSelecao(new[] { "3,5,1" });
