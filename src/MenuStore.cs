@@ -180,7 +180,7 @@ public class MenuStore : MonoBehaviour
 			}
 			else
 			{
-				int v = ( 1 + ( (int) itemToBuy ) - 7 );
+				int v = ( 1 + ( (int) itemToBuy ) - (int) ItemToBuy.TrackSet1 );
 				earnedMessage.Text = "CONGRATULATIONS! THE\nTRACK PIECE SET " +  v + "\nIS AVAILABLE IN EDITOR!";
 			}
 			
@@ -198,9 +198,7 @@ public class MenuStore : MonoBehaviour
 	public bool BuyCoinPack(int packID)
 	{
 
-		string pack = string.Empty ;
-
-		pack= GetPackName( packID );
+		string pack = GetPackName( packID );
 		
 		print("Calling BuyCoinsPack()"); 
 
