@@ -7,9 +7,7 @@ public class RequestRedeemDoneParseJSON : ParseJSON {
 	
 	public override MessageJSON Parse(byte[] json){
 		
-		System.Text.Encoding e = System.Text.UnicodeEncoding.UTF8;
-		string str = e.GetString(json);
-		return Parse(str);
+		return Parse(System.Text.Encoding.UTF8.GetString(json));
 	}
 
 	public override MessageJSON Parse(string json){
