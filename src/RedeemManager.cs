@@ -149,8 +149,6 @@ public class RedeemManager : MonoBehaviour {
 	/// </summary>
 	/// <returns>a geat message or null</returns>
 	public MessageJSON GetMessage(){
-		if(_message == null)
-			return null;		
 		return _message;
 	}
 	
