@@ -189,9 +189,7 @@ public class MainScript : MonoBehaviour {
 			jsonBox += ",carro_" + i + ":" + Carenagem[i];
 		}
 		
-        string jsonResult = json + "," + jsonParts + "," + jsonEngine + "," + jsonTire + "," + jsonBox;
-		
-		return jsonResult;
+		return json + "," + jsonParts + "," + jsonEngine + "," + jsonTire + "," + jsonBox;
 	}
 	
 }
