@@ -151,28 +151,28 @@ public class LeaderboardManager
     {
         if (_submit == null) 
         {
-            WWWForm argus = new WWWForm();
+            WWWForm form = new WWWForm();
             	
-            argus.AddField(FIELD_IDENTIFIER, HTRUtils.Encrypt(WWW.EscapeURL(iPhoneSettings.uniqueIdentifier)));
-            argus.AddField(FIELD_HASH, HTRUtils.Encrypt(WWW.EscapeURL(HTRUtils.Md5Sum("YOUR_HASH_SECRET"))));
+            form.AddField(FIELD_IDENTIFIER, HTRUtils.Encrypt(WWW.EscapeURL(iPhoneSettings.uniqueIdentifier)));
+            form.AddField(FIELD_HASH, HTRUtils.Encrypt(WWW.EscapeURL(HTRUtils.Md5Sum("YOUR_HASH_SECRET"))));
 
             if (_track != null)
             {
-                argus.AddField(FIELD_TRACK, HTRUtils.Encrypt(WWW.EscapeURL(_track)));
+                form.AddField(FIELD_TRACK, HTRUtils.Encrypt(WWW.EscapeURL(_track)));
             }
 
             if (_score != null)
             {
-                argus.AddField(FIELD_SCORE, HTRUtils.Encrypt(WWW.EscapeURL(_score)));
+                form.AddField(FIELD_SCORE, HTRUtils.Encrypt(WWW.EscapeURL(_score)));
             }
 
 			if (Application.platform == RuntimePlatform.Android)
 			{
-				argus.AddField(FIELD_PLATAFORMA, "Android");
+				form.AddField(FIELD_PLATAFORMA, "Android");
 			}
 			
             _startTime = Time.time;
-            _submit = new WWW(url, argus);
+            _submit = new WWW(url, form);
         }
     }
     
