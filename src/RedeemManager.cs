@@ -136,7 +136,7 @@ public class RedeemManager : MonoBehaviour {
 	public bool IsDone(){
 		UpdateTransactionState();
 		
-		return (transactionState == SMStates.INITIAL)  ? true: transactionState >= SMStates.TRANSACTION_FINISHED_OK;
+		return transactionState == SMStates.INITIAL || transactionState >= SMStates.TRANSACTION_FINISHED_OK;
 	}
 	
 	/// <summary>
