@@ -158,7 +158,7 @@ public class TrackLoad : MonoBehaviour
 				transform.position = positione;
 				transform.rotation = rotatione;
 
-				//set track to its     parent
+				//set track to its parent
 				pecascolocadas[k].transform.parent = Paidetodos.transform;
 			}
 		}
